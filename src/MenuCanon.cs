@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class MenuCanon : MonoBehaviour {
+
+	public static MenuCanon instance;
+
+	public AnimationClip Pushka_animy;
+
+	private Animator animy;
+    public AudioClip clickSound;
+
+
+	// Use this for initialization
+	void Awake () {
+
+		// Only the first instance becomes the shared reference.
+		if(instance == null) instance = this;
+
+	}
+
+	void Start () {
+
+		// Forces normal speed, since a zero time scale would freeze the Animator.
+		Time.timeScale = 1f;
+
+        GetComponent<AudioSource>().clip = clickSound; // Задаем звук из инспектора
+        animy = GetComponent<Animator> ();
+		animy.SetInteger ("pucha", 1);
+	}
+
+	public void ShotMake(){
+		animy.SetInteger("pucha", 2);
+        GetComponent<AudioSource>().Play();
+	}
+
+	public void StopShot(){
+		animy.SetInteger("pucha", 1);
+	}
+}
