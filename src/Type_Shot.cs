@@ -23,6 +23,7 @@ public class Type_Shot : MonoBehaviour
     /// This flag is static, so every instance shares one ready state.
     /// </summary>
     public static bool isReadyToShoot;
+    private bool isDelaying;
 
     public AudioClip clickSound;
 
@@ -186,10 +187,11 @@ public class Type_Shot : MonoBehaviour
                         isReadyToShoot = false;
                     }
 
-                    // This runs after a shot and also on any touch while not ready. Each call sets
-                    // the flag true again after shootDelay.
-                    if (isReadyToShoot == false)
+                    // This runs after a shot and also on any touch while not ready. Only one delay
+                    // runs at a time, and it sets the flag true again after shootDelay.
+                    if (isReadyToShoot == false && !isDelaying)
                     {
+                        isDelaying = true;
                         StartCoroutine(ShootDelay());
                     }
                 }
@@ -211,6 +213,7 @@ public class Type_Shot : MonoBehaviour
     {
         yield return new WaitForSeconds(shootDelay);
         isReadyToShoot = true;
+        isDelaying = false;
     }
 
     // Created shots based on the player power

@@ -85,8 +85,10 @@ public class JobTests
     {
         Transform cannon = Find<Type_Shot>().transform;
         Example.Run("touch 300 1000");
+        Example.Run("wait 0.3");
+        Example.Run("touch 300 1000");
         Assert.Empty(Copies("CoreSmall"));
-        Example.Run("wait 0.6");
+        Example.Run("wait 0.3");
         Example.Run("touch 300 1000");
         GameObject shot = Assert.Single(Copies("CoreSmall"));
         Assert.True(cannon.eulerAngles.z > 0);
@@ -94,8 +96,9 @@ public class JobTests
         Assert.Equal(new Vector3(0, -6, 0), shot.transform.position);
         Assert.Equal(1, Find<Type_Shot>().shotsin.centralGunVFX.plays);
         Assert.Equal(2, Puha());
+        Example.Run("wait 0.2");
         Example.Run("touch 800 1000");
-        Example.Run("wait 0.6");
+        Example.Run("wait 0.4");
         Example.Run("touch 800 300");
         Assert.Single(Copies("CoreSmall"));
         Assert.Equal(1, Puha());
