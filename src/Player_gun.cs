@@ -96,15 +96,15 @@ public class Player_gun : MonoBehaviour
         switch (weaponPower)
         {
             case 1:
-                CreateLazerShot(projectileObject[0].gameObject, guns.centralGun.transform.position, transform.eulerAngles);
+                CreateLazerShot(projectileObject[0], guns.centralGun.transform.position, transform.eulerAngles);
                 guns.centralGunVFX.Play();
                 break;
             case 2:
-                CreateLazerShot(projectileObject[1].gameObject, guns.centralGun.transform.position, transform.eulerAngles);
+                CreateLazerShot(projectileObject[1], guns.centralGun.transform.position, transform.eulerAngles);
                 guns.centralGunVFX.Play();
                 break;
             case 3:
-                CreateLazerShot(projectileObject[2].gameObject, guns.centralGun.transform.position, transform.eulerAngles);
+                CreateLazerShot(projectileObject[2], guns.centralGun.transform.position, transform.eulerAngles);
                 guns.centralGunVFX.Play();
                 break;
         }

@@ -67,9 +67,9 @@ public class Type_Shot : MonoBehaviour
         shotsin.centralGunVFX = shotsin.centralGun.GetComponent<ParticleSystem>();
         // All three slots start with small prefabs. typeshot and each size array need at least
         // three entries.
-        shotsin.typeshot[0] = shotpowerOne.shotpowerSmall[0].gameObject;
-        shotsin.typeshot[1] = shotpowerOne.shotpowerSmall[1].gameObject;
-        shotsin.typeshot[2] = shotpowerOne.shotpowerSmall[2].gameObject;
+        shotsin.typeshot[0] = shotpowerOne.shotpowerSmall[0];
+        shotsin.typeshot[1] = shotpowerOne.shotpowerSmall[1];
+        shotsin.typeshot[2] = shotpowerOne.shotpowerSmall[2];
 
         // Because this starts false, the first valid touch only starts the delay and fires
         // nothing.
@@ -112,15 +112,15 @@ public class Type_Shot : MonoBehaviour
         imageType.sprite = bigPower;
         if (weaponPower == 1)
         {
-            shotsin.typeshot[0] = shotpowerThree.shotpowerBig[0].gameObject;
+            shotsin.typeshot[0] = shotpowerThree.shotpowerBig[0];
         }
         else if (weaponPower == 2)
         {
-            shotsin.typeshot[1] = shotpowerThree.shotpowerBig[1].gameObject;
+            shotsin.typeshot[1] = shotpowerThree.shotpowerBig[1];
         }
         else if (weaponPower == 3)
         {
-            shotsin.typeshot[2] = shotpowerThree.shotpowerBig[2].gameObject;
+            shotsin.typeshot[2] = shotpowerThree.shotpowerBig[2];
         }
     }
 
@@ -130,15 +130,15 @@ public class Type_Shot : MonoBehaviour
         imageType.sprite = midPower;
         if (weaponPower == 1)
         {
-            shotsin.typeshot[0] = shotpowerTwo.shotpowerMid[0].gameObject;
+            shotsin.typeshot[0] = shotpowerTwo.shotpowerMid[0];
         }
         else if (weaponPower == 2)
         {
-            shotsin.typeshot[1] = shotpowerTwo.shotpowerMid[1].gameObject;
+            shotsin.typeshot[1] = shotpowerTwo.shotpowerMid[1];
         }
         else if (weaponPower == 3)
         {
-            shotsin.typeshot[2] = shotpowerTwo.shotpowerMid[2].gameObject;
+            shotsin.typeshot[2] = shotpowerTwo.shotpowerMid[2];
         }
     }
 
@@ -148,15 +148,15 @@ public class Type_Shot : MonoBehaviour
         GetComponent<AudioSource>().Play();
         if (weaponPower == 1)
         {
-            shotsin.typeshot[0] = shotpowerOne.shotpowerSmall[0].gameObject;
+            shotsin.typeshot[0] = shotpowerOne.shotpowerSmall[0];
         }
         else if (weaponPower == 2)
         {
-            shotsin.typeshot[1] = shotpowerOne.shotpowerSmall[1].gameObject;
+            shotsin.typeshot[1] = shotpowerOne.shotpowerSmall[1];
         }
         else if (weaponPower == 3)
         {
-            shotsin.typeshot[2] = shotpowerOne.shotpowerSmall[2].gameObject;
+            shotsin.typeshot[2] = shotpowerOne.shotpowerSmall[2];
         }
     }
 

@@ -92,8 +92,6 @@ public class GameObject : Object
         if (!asset) Engine.scene.Add(this);
     }
 
-    public GameObject gameObject => this;
-
     public void SetActive(bool value) => activeSelf = value;
 
     public T AddComponent<T>() where T : Component, new()
