@@ -52,12 +52,10 @@ public class Type_Shot : MonoBehaviour
     void Start()
     {
         //type
-        GameObject imageTypeObject = GameObject.FindGameObjectWithTag("ImageType");
-        imageType = imageTypeObject.GetComponent<Image>();
+        imageType = GameObject.FindGameObjectWithTag("ImageType").GetComponent<Image>();
 
         //power
-        GameObject imagePowerObject = GameObject.FindGameObjectWithTag("ImagePower");
-        imagePower = imagePowerObject.GetComponent<Image>();
+        imagePower = GameObject.FindGameObjectWithTag("ImagePower").GetComponent<Image>();
 
         GetComponent<AudioSource>().clip = clickSound;
         anim = GetComponent<Animator>();
