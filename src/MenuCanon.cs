@@ -6,7 +6,7 @@ public class MenuCanon : MonoBehaviour {
 
 	public AnimationClip Pushka_animy;
 
-	private Animator animy;
+	private Animator anim;
     public AudioClip clickSound;
 
 
@@ -24,16 +24,16 @@ public class MenuCanon : MonoBehaviour {
 		Time.timeScale = 1f;
 
         GetComponent<AudioSource>().clip = clickSound; // Задаем звук из инспектора
-        animy = GetComponent<Animator> ();
-		animy.SetInteger ("pucha", 1);
+        anim = GetComponent<Animator> ();
+		anim.SetInteger ("pucha", 1);
 	}
 
 	public void ShotMake(){
-		animy.SetInteger("pucha", 2);
+		anim.SetInteger("pucha", 2);
         GetComponent<AudioSource>().Play();
 	}
 
 	public void StopShot(){
-		animy.SetInteger("pucha", 1);
+		anim.SetInteger("pucha", 1);
 	}
 }
