@@ -75,13 +75,13 @@ public class Player_gun : MonoBehaviour
 
                 // Vector2.Angle is unsigned (0 to 180), so the branch below supplies the
                 // rotation's sign.
-                float an = Vector2.Angle(Vector2.up, clickPos - transform.position);
+                float angle = Vector2.Angle(Vector2.up, clickPos - transform.position);
                 if (transform.position.z < -clickPos.x)
                 {
-                    transform.eulerAngles = new Vector3(0, 0, an);
+                    transform.eulerAngles = new Vector3(0, 0, angle);
                 }
                 else
-                    transform.eulerAngles = new Vector3(0, 0, -an);
+                    transform.eulerAngles = new Vector3(0, 0, -angle);
 
                 MakeAShot();
             }
@@ -96,23 +96,23 @@ public class Player_gun : MonoBehaviour
         switch (weaponPower)
         {
             case 1:
-                CreateLazerShot(projectileObject[0], guns.centralGun.transform.position, transform.eulerAngles);
+                CreateShot(projectileObject[0], guns.centralGun.transform.position, transform.eulerAngles);
                 guns.centralGunVFX.Play();
                 break;
             case 2:
-                CreateLazerShot(projectileObject[1], guns.centralGun.transform.position, transform.eulerAngles);
+                CreateShot(projectileObject[1], guns.centralGun.transform.position, transform.eulerAngles);
                 guns.centralGunVFX.Play();
                 break;
             case 3:
-                CreateLazerShot(projectileObject[2], guns.centralGun.transform.position, transform.eulerAngles);
+                CreateShot(projectileObject[2], guns.centralGun.transform.position, transform.eulerAngles);
                 guns.centralGunVFX.Play();
                 break;
         }
     }
     
 
-    private void CreateLazerShot(GameObject lazer, Vector3 pos, Vector3 rot)
+    private void CreateShot(GameObject shot, Vector3 pos, Vector3 rot)
     {
-        Instantiate(lazer, pos, Quaternion.Euler(rot));
+        Instantiate(shot, pos, Quaternion.Euler(rot));
     }
 }

@@ -171,13 +171,13 @@ public class Type_Shot : MonoBehaviour
                 {
                     if (isReadyToShoot == true)
                     {
-                        float an = Vector2.Angle(Vector2.up, clickPos - transform.position);
+                        float angle = Vector2.Angle(Vector2.up, clickPos - transform.position);
                         if (transform.position.z < -clickPos.x)
                         {
-                            transform.eulerAngles = new Vector3(0, 0, an);
+                            transform.eulerAngles = new Vector3(0, 0, angle);
                         }
                         else
-                            transform.eulerAngles = new Vector3(0, 0, -an);
+                            transform.eulerAngles = new Vector3(0, 0, -angle);
 
                         MakeAShot();
                         // Clearing the flag lets the check below start the delay at once, so the
